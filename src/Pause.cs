@@ -15,7 +15,7 @@ public class Pause : MonoBehaviour
     void Update()
     {
         // The menu's state sets the time scale every frame, so anything that opens the menu also
-        // pauses the game.
+        // pauses the game. While the player is dead, HealthHandler's freeze is left in force.
         if (pauseMenu.activeInHierarchy) //Pause menu
         {
             Cursor.lockState = CursorLockMode.None;
@@ -23,7 +23,7 @@ public class Pause : MonoBehaviour
             Time.timeScale = 0;
             t += Time.deltaTime;
         }
-        else
+        else if (HealthHandler.playerHealth > 0)
         {
             Cursor.lockState = CursorLockMode.Locked;
             Cursor.visible = false;

@@ -96,9 +96,9 @@ public class pistol : MonoBehaviour
 
             GameObject bulletclone = Instantiate(bullet, Emittor.position, Quaternion.identity);
             bulletclone.transform.rotation = transform.rotation;
-            // The force scales with this frame's deltaTime. Example: bulletSpeed 10 at 60 fps
-            // gives 10 × 0.0167 × 1000 ≈ 167.
-            bulletclone.GetComponent<Rigidbody>().AddForce(Emittor.transform.forward * bulletSpeed * Time.deltaTime * 1000);
+            // The force is held for one physics step, so it does not depend on the frame rate.
+            // Example: bulletSpeed 10 with the 0.02 s step gives 10 × 0.02 × 1000 = 200.
+            bulletclone.GetComponent<Rigidbody>().AddForce(Emittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
             // Bullets that hit nothing are removed after 5 s.
             Destroy(bulletclone, 5);
         } else if (i == 1)
@@ -128,7 +128,7 @@ public class pistol : MonoBehaviour
 
             GameObject bulletclone = Instantiate(bullet, Emittor.position, Quaternion.identity);
             bulletclone.transform.rotation = transform.rotation;
-            bulletclone.GetComponent<Rigidbody>().AddForce(Emittor.transform.forward * bulletSpeed * Time.deltaTime * 1000);
+            bulletclone.GetComponent<Rigidbody>().AddForce(Emittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
             Destroy(bulletclone, 5);
         }
 

@@ -81,11 +81,12 @@ public class rifle : MonoBehaviour
     }
 
     /// <summary>
-    /// Brings the crosshair back if the weapon is put away while zoomed.
+    /// Brings the crosshair and field of view back if the weapon is put away while zoomed.
     /// </summary>
     void OnDisable()
     {
         CrossHair.SetActive(true);
+        PlayerCam.fieldOfView = 60;
     }
     void Fire()
     {
@@ -109,7 +110,7 @@ public class rifle : MonoBehaviour
 
             GameObject bulletclone = Instantiate(bullet, Emittor.position, Quaternion.identity);
             bulletclone.transform.rotation = transform.rotation;
-            bulletclone.GetComponent<Rigidbody>().AddForce(Emittor.transform.forward * bulletSpeed * Time.deltaTime * 1000);
+            bulletclone.GetComponent<Rigidbody>().AddForce(Emittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
             Destroy(bulletclone, 5);
         }
 
@@ -147,7 +148,7 @@ public class rifle : MonoBehaviour
 
             GameObject bulletclone = Instantiate(bullet, Emittor.position, Quaternion.identity);
             bulletclone.transform.rotation = transform.rotation;
-            bulletclone.GetComponent<Rigidbody>().AddForce(Emittor.transform.forward * bulletSpeed * Time.deltaTime * 1000);
+            bulletclone.GetComponent<Rigidbody>().AddForce(Emittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
             Destroy(bulletclone, 5);
         }
         else if (i == 1)

@@ -84,7 +84,7 @@ public class shotgun : MonoBehaviour
 
             GameObject bulletclone = Instantiate(bullet, Emittor.position, Quaternion.identity);
             bulletclone.transform.rotation = transform.rotation;
-            bulletclone.GetComponent<Rigidbody>().AddForce(Emittor.transform.forward * bulletSpeed * Time.deltaTime * 1000);
+            bulletclone.GetComponent<Rigidbody>().AddForce(Emittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
             Destroy(bulletclone, 5);
         }
 
@@ -116,9 +116,9 @@ public class shotgun : MonoBehaviour
     }
     void Reload()
     {
-        // Reload starts only when empty and at least 0.5 s after the last shot. It resets
-        // fireRate, so the next shot waits 0.85 s.
-        if (Input.GetKey(KeyCode.R) && reloadRate >= 0.5f && !Input.GetKey(KeyCode.Mouse0) && bulletsInGun == 0 && fireRate >= 0.5f)
+        // Reload starts only when empty, with a shell in reserve, and at least 0.5 s after the last
+        // shot. It resets fireRate, so the next shot waits 0.85 s.
+        if (Input.GetKey(KeyCode.R) && reloadRate >= 0.5f && bullets > 0 && !Input.GetKey(KeyCode.Mouse0) && bulletsInGun == 0 && fireRate >= 0.5f)
         {
             bulletsInGun++;
             reloadS.Play();

@@ -46,6 +46,9 @@ public class JobTests
 
     static string Scene => SceneManager.GetActiveScene().name;
 
+    // Speed 100 pushes for one 0.02 s physics step, so a bullet leaves at 40 a second at any frame rate.
+    static void FireAtAHundredFramesASecond() => Engine.Step(0.01f, new[] { KeyCode.Mouse0 });
+
     void ShootAndLand(string wait = "*40")
     {
         Do(wait);
@@ -75,10 +78,10 @@ public class JobTests
         pistol gun = Host.Find<pistol>();
         Assert.Contains("pistol-ready", heard);
         Do("*40");
-        Do("Mouse0");
+        FireAtAHundredFramesASecond();
         GameObject shot = GameObject.Find("Bullet(Clone)");
         Assert.Equal(new Vector3(0, 1, 1.5f), shot.transform.position);
-        Assert.True(shot.GetComponent<Rigidbody>().velocity.z > 0);
+        Assert.Equal(40, shot.GetComponent<Rigidbody>().velocity.z, 3);
         Do("*40");
         Do("Mouse0");
         Assert.Equal(4, gun.bulletsInGun);
@@ -119,6 +122,7 @@ public class JobTests
         Do("Mouse1*5");
         Do("Alpha1 Mouse1");
         Assert.True(Shown("CrossHair"));
+        Assert.Equal(60, cam.fieldOfView);
     }
 
     [Fact]
@@ -128,12 +132,20 @@ public class JobTests
         Do("Alpha3");
         shotgun gun = Host.Find<shotgun>();
         Do("*45");
-        Do("Mouse0");
+        FireAtAHundredFramesASecond();
         Assert.Equal(0, gun.bulletsInGun);
-        Assert.NotNull(GameObject.Find("Bullet(Clone)"));
+        Assert.Equal(40, GameObject.Find("Bullet(Clone)").GetComponent<Rigidbody>().velocity.z, 3);
         Do("R*30");
         Assert.Equal(1, gun.bulletsInGun);
         Assert.Equal("98", gun.ReserveB.text);
+        for (int shell = 0; shell < 99; shell++)
+        {
+            Do("*45");
+            Do("Mouse0");
+            Do("R*30");
+        }
+        Assert.Equal(0, gun.bulletsInGun);
+        Assert.Equal("0", gun.ReserveB.text);
     }
 
     [Fact]
@@ -185,6 +197,10 @@ public class JobTests
     public void EnemyInRangeStandsAndShootsTheHealthDownByTensToTheDeathMenu()
     {
         Start("lvl1");
+        // The engine keeps no order between scripts, so Pause may update after HealthHandler.
+        GameObject pause = Host.Find<Pause>().gameObject;
+        Engine.objects.Remove(pause);
+        Engine.objects.Add(pause);
         var seen = new HashSet<float>();
         Vector3 standing = default;
         for (int i = 0; i < 3000 && HealthHandler.playerHealth > 0; i++)
