@@ -13,7 +13,12 @@ public class cleaner : MonoBehaviour
     {
         
         // Instantiate appends "(Clone)" to names, so this matches only spawned effects, one per
-        // frame.
-        Destroy(GameObject.Find("BulletHitEffect(Clone)"),1f);
+        // frame. The one found is renamed, so the next frame finds the next effect.
+        GameObject effect = GameObject.Find("BulletHitEffect(Clone)");
+        if (effect != null)
+        {
+            effect.name = "BulletHitEffect";
+            Destroy(effect, 1f);
+        }
     }
 }

@@ -81,7 +81,7 @@ public class pistol : MonoBehaviour
             emptyS.Play();
         }
 
-        // i re-sets the fire trigger on the next frame, then returns to 0. AltFire needs i == 0,
+        // i clears the fire trigger on the next frame, then returns to 0. AltFire needs i == 0,
         // so it waits that frame.
         if (Input.GetKeyDown(KeyCode.Mouse0) && i == 0 && fireRate >= 1.2f && !Input.GetKey(KeyCode.R) && bulletsInGun > 0)
         {
@@ -103,7 +103,7 @@ public class pistol : MonoBehaviour
             Destroy(bulletclone, 5);
         } else if (i == 1)
         {
-            pistolA.SetTrigger("fire");
+            pistolA.ResetTrigger("fire");
             i = 0;
         }
 

@@ -17,6 +17,14 @@ namespace UnityEngine
         public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
 
         public void SetTrigger(string name) => trigger = name;
+
+        public void ResetTrigger(string name)
+        {
+            if (trigger == name)
+            {
+                trigger = null;
+            }
+        }
     }
 
     public class AudioClip : Object

@@ -156,7 +156,7 @@ public class JobTests
         Do("Alpha2");
         Do("*30");
         Do("Mouse0");
-        Assert.True(Until(() => GameObject.Find("BulletHitEffect(Clone)") != null));
+        Assert.True(Until(() => GameObject.Find("BulletHitEffect") != null));
         GameObject shot = GameObject.Find("RifleBullet(Clone)");
         List<GameObject> holes = Engine.objects.FindAll(o => o.name == "BulletHole(Clone)");
         Assert.Equal(2, holes.Count);
@@ -165,9 +165,9 @@ public class JobTests
         Do("*6");
         Assert.Null(GameObject.Find("RifleBullet(Clone)"));
         Do("*40");
-        Assert.NotNull(GameObject.Find("BulletHitEffect(Clone)"));
+        Assert.NotNull(GameObject.Find("BulletHitEffect"));
         Do("*10");
-        Assert.Null(GameObject.Find("BulletHitEffect(Clone)"));
+        Assert.Null(GameObject.Find("BulletHitEffect"));
     }
 
     [Fact]
