@@ -8,13 +8,13 @@ public class bullet : MonoBehaviour
     void OnCollisionEnter(Collision other)
     {
         // The hit effect spawns on every collision, whatever was hit.
-        ParticleSystem go = Instantiate(HitEffect, gameObject.transform.position, Quaternion.identity);
+        Instantiate(HitEffect, gameObject.transform.position, Quaternion.identity);
         if (other.gameObject.tag == "Static")
         {
 
             // Holes are left only on objects tagged Static. Unlike BulletHoles, this one is not
             // parented.
-            GameObject hole = Instantiate(BulletHole, other.GetContact(0).point, Quaternion.identity);
+            Instantiate(BulletHole, other.GetContact(0).point, Quaternion.identity);
         }
 
         Destroy(gameObject, 0.1f);
