@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The start: does the host's part. It builds the scenes, reads the player's input a line per step from
+/// Does the host's part. It builds the scenes, reads the player's input a line per step from
 /// standard input, runs frames and prints what follows. W, A, S and D walk the player, standing in for
 /// the first-person controller.
 /// </summary>

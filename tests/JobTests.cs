@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of JOBS.md, in the example's scenes, with keys and clicks fed through the example.
+/// The game played in the example's scenes, with keys and clicks fed through the example.
 /// </summary>
 public class JobTests
 {
